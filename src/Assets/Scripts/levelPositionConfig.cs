@@ -1,0 +1,13 @@
+using pkflightdll;
+using UnityEngine;
+
+public class levelPositionConfig : MonoBehaviour
+{
+	public levelPositions[] levelPositionsInfo;
+
+	private void Awake()
+	{
+		globalManager.levelPositionsInfo = null;
+		globalManager.levelPositionsInfo = levelPositionsInfo;
+	}
+}
