@@ -235,6 +235,7 @@ public class jumpHelper : MonoBehaviour
 
     public void completeTutorial()
     {
+        PlayerPrefs.SetInt("jumpHelpCompleted", 1);
         jumpHelperPageAnimator.enabled = false;
         RectTransform uiChilds = jumpHelperPage.GetComponent<RectTransform>().GetChild(0).GetComponent<RectTransform>();
         uiChilds.GetChild(0).gameObject.SetActive(false);

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+// Unity Ads: the rewarded video after a fall
+
+public class unityAds : MonoBehaviour
+{
+    public const string rewardedPlacement = "rewardedVideo";
+
+    public string gameId;
+    public bool testMode;
+
+    void Start()
+    {
+        Advertisement.Initialize(gameId, testMode);
+    }
+    //-------------------------------------------------------------------------
+
+    public static void showRewardedVideo()
+    {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = handleShowResult;
+        Advertisement.Show(rewardedPlacement, options);
+    }
+    //-------------------------------------------------------------------------
+
+    private static void handleShowResult(ShowResult result)
+    {
+        // reward only a video watched to the end
+        if (result == ShowResult.Finished && levelManager.currentLevelManager != null) levelManager.currentLevelManager.rewardUser();
+    }
+}
