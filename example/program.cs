@@ -17,6 +17,7 @@ public static class program
         // the menu scene sets the game mode before it loads the level
         if (Array.IndexOf(args, "free") >= 0) globalManager.gameMode = globalManager.gameModeInfo.free;
         EngineLoop.RunFrame();
+        Console.WriteLine("flip game: press NAME, release NAME, click NAME, wait SECONDS, screen, quit");
 
         string line;
         while ((line = Console.ReadLine()) != null)
