@@ -20,7 +20,7 @@ namespace UnityEngine.Advertisements
     {
         private static bool initialized;
 
-        public static void Initialize(string gameId, bool testMode) { initialized = true; }
+        public static void Initialize(string gameId) { initialized = true; }
 
         public static bool IsReady(string placementId) { return initialized; }
 

@@ -8,11 +8,10 @@ public class unityAds : MonoBehaviour
     public const string rewardedPlacement = "rewardedVideo";
 
     public string gameId;
-    public bool testMode;
 
     void Start()
     {
-        Advertisement.Initialize(gameId, testMode);
+        Advertisement.Initialize(gameId);
     }
     //-------------------------------------------------------------------------
 
