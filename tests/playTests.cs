@@ -40,7 +40,8 @@ public class playTests
         game.launch();
         Assert.Equal("left", game.hero.startDirection);
         Assert.Equal(-1f, game.hero.flipDirection);
-        Assert.Equal(-30f, game.hero.transform.position.x + 0.1581f - 0.268f, 3);
+        // setup's offsets from the start point (-30, 0) for a hero facing left on a right-hand position
+        Assert.Equal(-30f - 0.1581f + 0.268f, game.hero.transform.position.x, 3);
         Assert.True(game.active("jump") && game.active("stance") && game.active("side") && game.active("first") && game.active("second") && game.active("pause"));
         Assert.False(game.active("flip1") || game.active("flip2") || game.active("replay") || game.active("next"));
         Assert.Equal(1, game.pref("stats_mathes"));
