@@ -132,7 +132,7 @@ namespace UnityEngine
         {
             if (component is MonoBehaviour behaviour)
             {
-                if (activeInHierarchy && behaviour.awoken && behaviour.enabled) EngineLoop.send(behaviour, "OnDisable");
+                if (activeInHierarchy) EngineLoop.disable(behaviour);
                 EngineLoop.behaviours.Remove(behaviour);
             }
             components.Remove(component);
