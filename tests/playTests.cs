@@ -80,6 +80,16 @@ public class playTests
         game.wait(1.5f);
         Assert.Equal(-23f, game.hero.transformPart[1].position.x, 0);
         Assert.True(game.active("replay"));
+
+        // a flip held before the launch and let go just after it does not start
+        game.launch();
+        game.press("jump");
+        game.wait(1f);
+        game.press("flip1");
+        game.release("jump");
+        game.release("flip1");
+        game.wait(0.3f);
+        Assert.Equal(50, game.hero.currentFlip);
     }
 
     [Fact]

@@ -88,5 +88,30 @@ public class ruleTests
             game.wait(0.8f);
             Assert.True(game.get<int>(flipRecorder.instance, "frameCount") > 60);
         }
+
+        // a crash while waiting: its sounds and smoke move back with the kept frames, then drop out of them
+        game.launch(free: true);
+        game.click("next");
+        game.press("jump");
+        game.wait(1f);
+        game.hero.ragdollOn();
+        int crashFrame = game.get<int>(flipRecorder.instance, "frameCount");
+        waitForResize();
+        Assert.Equal(crashFrame - 30, game.get<int[]>(flipRecorder.instance, "audioEffectFrame")[0]);
+        Assert.Equal(crashFrame - 30, game.get<int[]>(flipRecorder.instance, "smokeEffectFrame")[0]);
+        waitForResize();
+        Assert.Equal(0, game.get<int>(flipRecorder.instance, "audioEffectRecorded"));
+        Assert.Equal(0, game.get<int>(flipRecorder.instance, "smokeEffectRecorded"));
+    }
+
+    static void waitForResize()
+    {
+        int frames;
+        do
+        {
+            frames = game.get<int>(flipRecorder.instance, "frameCount");
+            game.wait(0.01f);
+        }
+        while (game.get<int>(flipRecorder.instance, "frameCount") > frames);
     }
 }

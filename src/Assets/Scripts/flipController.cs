@@ -359,7 +359,7 @@ public class flipController : MonoBehaviour
 					this.doFlipAfterJumpFull = true;
 				}
 			}
-			else if (this.jumpState == "jump" || this.jumpState == "jumpFull")
+			else if ((this.jumpState == "jump" || this.jumpState == "jumpFull") && !this.doFlipAfterJumpFull)
 			{
 				if (numberFlip == this.currentFlip)
 				{
@@ -742,6 +742,7 @@ public class flipController : MonoBehaviour
 			}
 			else
 			{
+				this.rightFoot = false;
 				vector = this.transformPart[4].TransformPoint(new Vector3(0f, 0.3f, 0f));
 				vector2 = this.transformPart[4].TransformPoint(new Vector3(0f, -0.1f, 0f));
 			}

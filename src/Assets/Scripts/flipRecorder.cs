@@ -131,6 +131,29 @@ public class flipRecorder : MonoBehaviour
                     }
 
                     frameCount = 29;
+
+                    //shift the recorded effects with the frames, drop those of the dropped frames
+                    int kept = 0;
+                    for (int i = 0; i < audioEffectRecorded; i++)
+                    {
+                        if (audioEffectFrame[i] < 30) continue;
+                        audioEffectNumber[kept] = audioEffectNumber[i];
+                        audioEffectFrame[kept] = audioEffectFrame[i] - 30;
+                        audioEffectSourceNumber[kept] = audioEffectSourceNumber[i];
+                        audioEffectVolume[kept] = audioEffectVolume[i];
+                        kept++;
+                    }
+                    audioEffectRecorded = kept;
+
+                    kept = 0;
+                    for (int i = 0; i < smokeEffectRecorded; i++)
+                    {
+                        if (smokeEffectFrame[i] < 30) continue;
+                        smokeEffectPosition[kept] = smokeEffectPosition[i];
+                        smokeEffectFrame[kept] = smokeEffectFrame[i] - 30;
+                        kept++;
+                    }
+                    smokeEffectRecorded = kept;
                 }
 
                 //inc frame
