@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class flipController : MonoBehaviour
@@ -153,12 +152,12 @@ public class flipController : MonoBehaviour
 			}
 			if (colliderSide == "rightSide")
 			{
-				Vector3 position2 = new Vector3(startPoint.x - 0.1581f, startPoint.y + 2.20075f, base.transform.position.z);
+				Vector3 position = new Vector3(startPoint.x - 0.1581f, startPoint.y + 2.20075f, base.transform.position.z);
 				if (handStay)
 				{
-					position2 = new Vector3(position2.x, position2.y - 1.156f, base.transform.position.z);
+					position = new Vector3(position.x, position.y - 1.156f, base.transform.position.z);
 				}
-				base.transform.position = position2;
+				base.transform.position = position;
 				this.sidDownRotateDirection = new Vector3(0f, 0f, -1f);
 			}
 			if (this.startDirection == "left")
@@ -427,14 +426,13 @@ public class flipController : MonoBehaviour
 		{
 			return;
 		}
-		string text = this.jumpState;
-		if (text != null)
+		if (this.jumpState != null)
 		{
-			if (text != "prepare")
+			if (this.jumpState != "prepare")
 			{
-				if (text != "standUpToJump")
+				if (this.jumpState != "standUpToJump")
 				{
-					if (text == "success")
+					if (this.jumpState == "success")
 					{
 						if (this.rightFoot)
 						{
@@ -464,14 +462,13 @@ public class flipController : MonoBehaviour
 		{
 			return;
 		}
-		string text = this.jumpState;
-		if (text != null)
+		if (this.jumpState != null)
 		{
-			if (text != "prepare")
+			if (this.jumpState != "prepare")
 			{
-				if (text != "standUpToJump")
+				if (this.jumpState != "standUpToJump")
 				{
-					if (text == "success")
+					if (this.jumpState == "success")
 					{
 						if (this.rightFoot)
 						{
@@ -502,16 +499,15 @@ public class flipController : MonoBehaviour
 			return;
 		}
 		this.forceVector = this.rigidbodyTaz.velocity;
-		string text = this.jumpState;
-		if (text != null)
+		if (this.jumpState != null)
 		{
-			if (!(text == "prepare"))
+			if (this.jumpState != "prepare")
 			{
-				if (!(text == "prepareRotate"))
+				if (this.jumpState != "prepareRotate")
 				{
-					if (!(text == "standUpToJump"))
+					if (this.jumpState != "standUpToJump")
 					{
-						if (text == "success")
+						if (this.jumpState == "success")
 						{
 							this.transformPart[1].rotation = Quaternion.Lerp(this.transformPart[1].rotation, this.basicQuartion, 2f * Time.deltaTime);
 							if (this.rightFoot)
@@ -545,8 +541,8 @@ public class flipController : MonoBehaviour
 						{
 							this.prepareRotateTimer += Time.deltaTime;
 							this.prepareRotateSpeed += 100f * Time.deltaTime;
-							float num = this.prepareRotateSpeed * Time.deltaTime * 1.3f;
-							this.transformPart[1].RotateAround(this.rotatePoint, this.sidDownRotateDirection, num);
+							float rotateAngle = this.prepareRotateSpeed * Time.deltaTime * 1.3f;
+							this.transformPart[1].RotateAround(this.rotatePoint, this.sidDownRotateDirection, rotateAngle);
 						}
 						else
 						{
@@ -694,25 +690,25 @@ public class flipController : MonoBehaviour
 				{
 					this.forceVector.y = -this.forceVector.y;
 				}
-				int num = UnityEngine.Random.Range(1, 5);
-				levelManager.currentLevelManager.audioSources[0].playClip(num, 0.2f);
+				int fallClip = Random.Range(1, 5);
+				levelManager.currentLevelManager.audioSources[0].playClip(fallClip, 0.2f);
 				levelManager.currentLevelManager.audioSources[1].playClip(5, 0.3f);
-				flipRecorder.instance.recordAudioEffect(num, 0.2f, 0);
+				flipRecorder.instance.recordAudioEffect(fallClip, 0.2f, 0);
 				flipRecorder.instance.recordAudioEffect(5, 0.3f, 1);
 				this.currentFlip = 50;
 				levelManager.currentLevelManager.flipButtonsOff();
 				this.jumpState = "fall";
 				this.heroAnimator.gameObject.SetActive(false);
 				this.transformPartRagdoll[0].gameObject.SetActive(true);
-				for (byte b = 0; b < 21; b += 1)
+				for (int i = 0; i < 21; i++)
 				{
-					this.transformPartRagdoll[(int)b].position = this.transformPart[(int)b].position;
-					this.transformPartRagdoll[(int)b].rotation = this.transformPart[(int)b].rotation;
+					this.transformPartRagdoll[i].position = this.transformPart[i].position;
+					this.transformPartRagdoll[i].rotation = this.transformPart[i].rotation;
 				}
-				for (byte b2 = 0; b2 < 11; b2 += 1)
+				for (int i = 0; i < 11; i++)
 				{
-					this.rigidbodyPartRagdoll[(int)b2].isKinematic = false;
-					this.rigidbodyPartRagdoll[(int)b2].velocity = this.forceVector;
+					this.rigidbodyPartRagdoll[i].isKinematic = false;
+					this.rigidbodyPartRagdoll[i].velocity = this.forceVector;
 				}
 				this.forceVector = Vector3.zero;
 				cameraController.activeCamera.target = this.rigidbodyPartRagdoll[0].transform;
@@ -732,46 +728,46 @@ public class flipController : MonoBehaviour
 	{
 		if (this.jumpState == "jumpFull" && this.jumpState != "fall")
 		{
-			Vector3 vector;
-			Vector3 vector2;
+			Vector3 toePoint;
+			Vector3 heelPoint;
 			if (this.nameFoot == "rightFoot")
 			{
 				this.rightFoot = true;
-				vector = this.transformPart[8].TransformPoint(new Vector3(0f, -0.3f, 0f));
-				vector2 = this.transformPart[8].TransformPoint(new Vector3(0f, 0.1f, 0f));
+				toePoint = this.transformPart[8].TransformPoint(new Vector3(0f, -0.3f, 0f));
+				heelPoint = this.transformPart[8].TransformPoint(new Vector3(0f, 0.1f, 0f));
 			}
 			else
 			{
 				this.rightFoot = false;
-				vector = this.transformPart[4].TransformPoint(new Vector3(0f, 0.3f, 0f));
-				vector2 = this.transformPart[4].TransformPoint(new Vector3(0f, -0.1f, 0f));
+				toePoint = this.transformPart[4].TransformPoint(new Vector3(0f, 0.3f, 0f));
+				heelPoint = this.transformPart[4].TransformPoint(new Vector3(0f, -0.1f, 0f));
 			}
-			float num = 0f;
-			if (vector.y > vector2.y)
+			float footTilt = 0f;
+			if (toePoint.y > heelPoint.y)
 			{
-				num = Mathf.Abs(vector.y) - Mathf.Abs(vector2.y);
+				footTilt = Mathf.Abs(toePoint.y) - Mathf.Abs(heelPoint.y);
 			}
 			else
 			{
-				num = Mathf.Abs(vector2.y) - Mathf.Abs(vector.y);
+				footTilt = Mathf.Abs(heelPoint.y) - Mathf.Abs(toePoint.y);
 			}
-			float num2 = 0.28f;
-			float num3 = 130f;
+			float maxFootTilt = 0.28f;
+			float minLandingAngle = 130f;
 			switch (this.currentFlip)
 			{
 			case 0:
-				num2 = 0.28f;
+				maxFootTilt = 0.28f;
 				break;
 			case 4:
 			case 5:
-				num3 = 110f;
+				minLandingAngle = 110f;
 				break;
 			}
-			if (num < num2)
+			if (footTilt < maxFootTilt)
 			{
 				if (this.transformPart[1].eulerAngles.z < 215f)
 				{
-					if (this.transformPart[1].eulerAngles.z > num3)
+					if (this.transformPart[1].eulerAngles.z > minLandingAngle)
 					{
 						this.currentFlip = 50;
 						levelManager.currentLevelManager.flipButtonsOff();
@@ -780,18 +776,18 @@ public class flipController : MonoBehaviour
 						this.rigidbodyTaz.angularDrag = float.PositiveInfinity;
 						this.rigidbodyTaz.isKinematic = true;
 						this.heroAnimator.SetBool("landing", true);
-						Vector3 p;
+						Vector3 footPosition;
 						if (this.rightFoot)
 						{
 							this.rpevRightStopaVec = new Vector3(this.transformPart[9].position.x, this.targetOnGandY + 0.02f, this.transformPart[9].position.z);
 							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
-							p = this.transformPart[8].position;
+							footPosition = this.transformPart[8].position;
 						}
 						else
 						{
 							this.rpevRightStopaVec = new Vector3(this.transformPart[5].position.x, this.targetOnGandY + 0.02f, this.transformPart[5].position.z);
 							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
-							p = this.transformPart[4].position;
+							footPosition = this.transformPart[4].position;
 						}
 						this.resetJump();
 						if (this.groundLanding)
@@ -810,7 +806,7 @@ public class flipController : MonoBehaviour
 						{
 							this.flipCount--;
 						}
-						levelManager.currentLevelManager.heroLanding(this.rpevRightStopaVec, p, this.flipCount, Mathf.Abs(this.rotatePoint.x - this.transformPart[9].position.x), Mathf.Abs(this.rotatePoint.y - this.targetOnGandY));
+						levelManager.currentLevelManager.heroLanding(this.rpevRightStopaVec, footPosition, this.flipCount, Mathf.Abs(this.rotatePoint.x - this.transformPart[9].position.x), Mathf.Abs(this.rotatePoint.y - this.targetOnGandY));
 						return;
 					}
 				}
