@@ -197,7 +197,7 @@ public static class flipScene
         make("ragdollMesh", ragdoll.transform, typeof(SkinnedMeshRenderer));
         make("heroMesh", heroObject.transform, typeof(SkinnedMeshRenderer));
 
-        // the pelvis's world rotation is flipController.basicQuartion once setup has turned the root
+        // the pelvis's world rotation is flipController.basicQuaternion once setup has turned the root
         Quaternion pelvisRotation = Quaternion.Euler(0, 90, 0) * new Quaternion(1, 0, 0, 0);
         Quaternion footRotation = pelvisRotation * Quaternion.Euler(0, 0, 90);
 

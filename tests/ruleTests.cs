@@ -17,9 +17,9 @@ public class ruleTests
             game.release("jump");
             game.wait(0.5f);
             flipController hero = game.hero;
-            hero.transformPart[1].rotation = Quaternion.AngleAxis(tilt, new Vector3(0, 0, 1)) * hero.basicQuartion;
+            hero.transformPart[1].rotation = Quaternion.AngleAxis(tilt, new Vector3(0, 0, 1)) * hero.basicQuaternion;
             hero.nameFoot = "rightFoot";
-            hero.targetOnGandY = 0;
+            hero.targetOnGroundY = 0;
             hero.successLanding();
             Assert.Equal(lands, hero.rigidbodyTaz.isKinematic);
             Assert.Equal(lands, hero.gameObject.activeSelf);
@@ -56,7 +56,7 @@ public class ruleTests
         game.wait(2f);
         Assert.Equal("right", game.hero.startDirection);
         Assert.Equal("stanceRight", level.swapStanceButton.swapSpriteGraphics.sprite.name);
-        game.set(level, "strickRangeFactor", 0.3f);
+        game.set(level, "strictRangeFactor", 0.3f);
         level.heroLanding(level.endLine0.position + new Vector3(0.4f, 0, 0), level.endLine0.position, 1, 7, 0);
         Assert.Equal(0, game.get<int>(level, "currentLevelPosition"));
         Assert.Equal("left", game.get<string>(level, "currentStartDirection"));

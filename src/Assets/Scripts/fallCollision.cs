@@ -13,7 +13,7 @@ public class fallCollision : MonoBehaviour
         if (contact.thisCollider == heroController.successColliders[0] || contact.thisCollider == heroController.successColliders[1])
         {
             heroController.nameFoot = contact.thisCollider.name;
-            heroController.targetOnGandY = contact.point.y;
+            heroController.targetOnGroundY = contact.point.y;
             heroController.groundLanding = collision.gameObject.tag == "ground";
             heroController.successLanding();
         }

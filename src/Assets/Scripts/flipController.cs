@@ -16,15 +16,15 @@ public class flipController : MonoBehaviour
 	private string jumpState = string.Empty;
 
 	[HideInInspector]
-	public float targetOnGandY;
+	public float targetOnGroundY;
 
-	private Vector3 rpevRightStopaVec;
+	private Vector3 prevFootPosition;
 
 	[HideInInspector]
 	public byte numberTouch;
 
 	[HideInInspector]
-	public Quaternion basicQuartion;
+	public Quaternion basicQuaternion;
 
 	public float flipSpeed;
 
@@ -171,7 +171,7 @@ public class flipController : MonoBehaviour
 					base.transform.localEulerAngles = new Vector3(base.transform.localEulerAngles.x, 90f, base.transform.localEulerAngles.z);
 				}
 				base.transform.position = new Vector3(base.transform.position.x + 0.268f, base.transform.position.y, base.transform.position.z);
-				this.basicQuartion = new Quaternion(1f, 0f, 0f, 0f);
+				this.basicQuaternion = new Quaternion(1f, 0f, 0f, 0f);
 			}
 			else
 			{
@@ -187,7 +187,7 @@ public class flipController : MonoBehaviour
 						base.transform.position = new Vector3(base.transform.position.x - 0.04f, base.transform.position.y, base.transform.position.z);
 					}
 				}
-				this.basicQuartion = new Quaternion(0f, 0f, 1f, 0f);
+				this.basicQuaternion = new Quaternion(0f, 0f, 1f, 0f);
 			}
 			this.rotatePoint = startPoint;
 			if (handStay)
@@ -232,12 +232,12 @@ public class flipController : MonoBehaviour
 			if (this.startDirection == "left")
 			{
 				base.transform.localEulerAngles = new Vector3(base.transform.localEulerAngles.x, -90f, base.transform.localEulerAngles.z);
-				this.basicQuartion = new Quaternion(1f, 0f, 0f, 0f);
+				this.basicQuaternion = new Quaternion(1f, 0f, 0f, 0f);
 			}
 			else
 			{
 				base.transform.localEulerAngles = new Vector3(base.transform.localEulerAngles.x, 90f, base.transform.localEulerAngles.z);
-				this.basicQuartion = new Quaternion(0f, 0f, 1f, 0f);
+				this.basicQuaternion = new Quaternion(0f, 0f, 1f, 0f);
 			}
 			if (colliderSide == "leftSide")
 			{
@@ -288,7 +288,7 @@ public class flipController : MonoBehaviour
 			case 1:
 				if (!this.isHorizontalbar)
 				{
-					this.rpevRightStopaVec = this.transformPart[9].position;
+					this.prevFootPosition = this.transformPart[9].position;
 					if (!this.isHandStay)
 					{
 						if (this.startDirection == "left")
@@ -329,7 +329,7 @@ public class flipController : MonoBehaviour
 					flipRecorder.instance.resizeFrames = false;
 				}
 				this.jumpState = "standUpToJump";
-				this.rpevRightStopaVec = this.transformPart[9].position;
+				this.prevFootPosition = this.transformPart[9].position;
 				this.heroAnimator.enabled = true;
 				this.heroAnimator.SetBool("jump", true);
 				this.heroAnimator.SetBool("sidDown", false);
@@ -436,22 +436,22 @@ public class flipController : MonoBehaviour
 					{
 						if (this.rightFoot)
 						{
-							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 						}
 						else
 						{
-							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 						}
 					}
 				}
 				else
 				{
-					this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+					this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 				}
 			}
 			else if (this.timer < 0.65f && !this.isHandStay)
 			{
-				this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+				this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 			}
 		}
 	}
@@ -472,22 +472,22 @@ public class flipController : MonoBehaviour
 					{
 						if (this.rightFoot)
 						{
-							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 						}
 						else
 						{
-							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 						}
 					}
 				}
 				else
 				{
-					this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+					this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 				}
 			}
 			else if (this.timer < 0.65f && !this.isHandStay)
 			{
-				this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+				this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 			}
 		}
 	}
@@ -509,25 +509,25 @@ public class flipController : MonoBehaviour
 					{
 						if (this.jumpState == "success")
 						{
-							this.transformPart[1].rotation = Quaternion.Lerp(this.transformPart[1].rotation, this.basicQuartion, 2f * Time.deltaTime);
+							this.transformPart[1].rotation = Quaternion.Lerp(this.transformPart[1].rotation, this.basicQuaternion, 2f * Time.deltaTime);
 							if (this.rightFoot)
 							{
-								this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+								this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 							}
 							else
 							{
-								this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+								this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 							}
 							this.timer += Time.deltaTime;
 						}
 					}
 					else if (this.transformPart[6].localEulerAngles.x < 55f && !this.isHandStay && !this.isHorizontalbar)
 					{
-						this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+						this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 					}
 					else
 					{
-						this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+						this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 						this.jumpState = "jump";
 						base.Invoke("setJumpFull", 0.3f);
 						this.addForce();
@@ -567,7 +567,7 @@ public class flipController : MonoBehaviour
 			{
 				if (!this.isHandStay)
 				{
-					this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+					this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 				}
 				this.timer += Time.deltaTime;
 			}
@@ -779,14 +779,14 @@ public class flipController : MonoBehaviour
 						Vector3 footPosition;
 						if (this.rightFoot)
 						{
-							this.rpevRightStopaVec = new Vector3(this.transformPart[9].position.x, this.targetOnGandY + 0.02f, this.transformPart[9].position.z);
-							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+							this.prevFootPosition = new Vector3(this.transformPart[9].position.x, this.targetOnGroundY + 0.02f, this.transformPart[9].position.z);
+							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[9].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[9].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 							footPosition = this.transformPart[8].position;
 						}
 						else
 						{
-							this.rpevRightStopaVec = new Vector3(this.transformPart[5].position.x, this.targetOnGandY + 0.02f, this.transformPart[5].position.z);
-							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.rpevRightStopaVec.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.rpevRightStopaVec.y), this.transformPart[1].position.z);
+							this.prevFootPosition = new Vector3(this.transformPart[5].position.x, this.targetOnGroundY + 0.02f, this.transformPart[5].position.z);
+							this.transformPart[1].position = new Vector3(this.transformPart[1].position.x - (this.transformPart[5].position.x - this.prevFootPosition.x), this.transformPart[1].position.y - (this.transformPart[5].position.y - this.prevFootPosition.y), this.transformPart[1].position.z);
 							footPosition = this.transformPart[4].position;
 						}
 						this.resetJump();
@@ -798,15 +798,15 @@ public class flipController : MonoBehaviour
 						if (this.landingEffect)
 						{
 							this.landingEffect.Clear();
-							this.landingEffect.transform.position = this.rpevRightStopaVec;
+							this.landingEffect.transform.position = this.prevFootPosition;
 							this.landingEffect.Play();
-							flipRecorder.instance.recordSmokeEffect(this.rpevRightStopaVec);
+							flipRecorder.instance.recordSmokeEffect(this.prevFootPosition);
 						}
 						if (this.isHandStay)
 						{
 							this.flipCount--;
 						}
-						levelManager.currentLevelManager.heroLanding(this.rpevRightStopaVec, footPosition, this.flipCount, Mathf.Abs(this.rotatePoint.x - this.transformPart[9].position.x), Mathf.Abs(this.rotatePoint.y - this.targetOnGandY));
+						levelManager.currentLevelManager.heroLanding(this.prevFootPosition, footPosition, this.flipCount, Mathf.Abs(this.rotatePoint.x - this.transformPart[9].position.x), Mathf.Abs(this.rotatePoint.y - this.targetOnGroundY));
 						return;
 					}
 				}

@@ -67,7 +67,7 @@ public class levelManager : MonoBehaviour
 
 
     bool dontUpdateEndPosition;
-    float strickRangeFactor = 1.0f;
+    float strictRangeFactor = 1.0f;
 
     private void Awake()
     {
@@ -217,30 +217,30 @@ public class levelManager : MonoBehaviour
     {       
         currentLevelManager.audioSources[0].playClip(7);
 
-        bool na = false;
+        bool speedChanged = false;
 
-        if (gameSpeedFactor < 0.6f && na == false)
+        if (gameSpeedFactor < 0.6f && speedChanged == false)
         {
             gameSpeedButText.text = "x1";
             gameSpeedFactor = 1.0f;
 
-            na = true;
+            speedChanged = true;
         }
 
-        if (gameSpeedFactor > 0.9f && na == false)
+        if (gameSpeedFactor > 0.9f && speedChanged == false)
         {
             gameSpeedButText.text = "x0.75";
             gameSpeedFactor = 0.75f;
 
-            na = true;
+            speedChanged = true;
         }
 
-        if (gameSpeedFactor > 0.6f && gameSpeedFactor < 0.9f && na == false)
+        if (gameSpeedFactor > 0.6f && gameSpeedFactor < 0.9f && speedChanged == false)
         {
             gameSpeedButText.text = "x0.5";
             gameSpeedFactor = 0.5f;
 
-            na = true;
+            speedChanged = true;
         }
 
         Time.timeScale = 1.25f * gameSpeedFactor;
@@ -369,7 +369,7 @@ public class levelManager : MonoBehaviour
         if (dontUpdateEndPosition == false)
         {
             //Расчитываем точки конечных позиций
-            rangeEndPositions = Mathf.Abs(Mathf.Abs(globalManager.levelPositionsInfo[currentLevelPosition].endPositions.rightPosition.x) - Mathf.Abs(globalManager.levelPositionsInfo[currentLevelPosition].endPositions.leftPosition.x)) * strickRangeFactor;
+            rangeEndPositions = Mathf.Abs(Mathf.Abs(globalManager.levelPositionsInfo[currentLevelPosition].endPositions.rightPosition.x) - Mathf.Abs(globalManager.levelPositionsInfo[currentLevelPosition].endPositions.leftPosition.x)) * strictRangeFactor;
 
             if (rangeEndPositions < 1.0f)
             {
@@ -819,7 +819,7 @@ public class levelManager : MonoBehaviour
         flipScore = 0;
 
         swapFlipSideButton.GetComponent<RectTransform>().GetChild(1).GetComponent<RectTransform>().anchoredPosition = new Vector2(-0.7999878f, 0.7999878f);
-        strickRangeFactor = 1.0f;
+        strictRangeFactor = 1.0f;
 
         dontUpdateEndPosition = false;
 
@@ -1018,10 +1018,10 @@ public class levelManager : MonoBehaviour
             currentLevelManager.audioSources[0].playClip(10);
             flipRecorder.instance.recordAudioEffect(0, 1, 0);
 
-            strickRangeFactor -= 0.05f;
-            if (strickRangeFactor < 0.08f)
+            strictRangeFactor -= 0.05f;
+            if (strictRangeFactor < 0.08f)
             {
-                strickRangeFactor = 0.08f;
+                strictRangeFactor = 0.08f;
             }
 
             endPatricle[0].Clear();
