@@ -115,9 +115,9 @@ public class levelManager : MonoBehaviour
             gameSpeedButText.GetComponent<RectTransform>().parent.gameObject.SetActive(true);
         }
 
-        flipHero.GetComponent<flipController>().speedFlip = new float[6];
+        flipHero.GetComponent<flipController>().speedFlip = new float[globalManager.flipCount];
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < globalManager.flipCount; i++)
         {
             flipHero.GetComponent<flipController>().speedFlip[i] = globalManager.pkGameData.stats.flips[i].speed;
         }
@@ -580,7 +580,7 @@ public class levelManager : MonoBehaviour
 
                 firstFlipButton.gameObject.SetActive(true);
 
-                if (twoFlip < 6)
+                if (twoFlip < globalManager.flipCount)
                 {
                     twoFlipButton.gameObject.SetActive(true);
                     twoFlipButton.swapSprite(globalManager.pkGameData.stats.flips[twoFlip].icon);
@@ -1659,7 +1659,7 @@ public class levelManager : MonoBehaviour
     {
         currentLevelManager.audioSources[0].playClip(7);
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < globalManager.flipCount; i++)
         {
             if (firstFlip == 5)
             {
@@ -1695,7 +1695,7 @@ public class levelManager : MonoBehaviour
     {
         currentLevelManager.audioSources[0].playClip(7);
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < globalManager.flipCount; i++)
         {
             if (twoFlip == 5)
             {
