@@ -44,7 +44,7 @@ public class localCoinMng : MonoBehaviour
 		{
 			isHide = false;
 			CancelInvoke("hideNotificStart");
-			int num = 0;
+			int coinReward = 0;
 			currentNotificTxt = 0;
 			line.color = new Color(line.color.r, line.color.g, line.color.b, 1f);
 			for (int i = 0; i < notificTxt.Length; i++)
@@ -55,30 +55,30 @@ public class localCoinMng : MonoBehaviour
 			switch (flipCount)
 			{
 			case 1:
-				num++;
+				coinReward++;
 				notificTxt[currentNotificTxt].text = "Flip + 1";
 				currentNotificTxt++;
 				break;
 			case 2:
-				num += 3;
+				coinReward += 3;
 				notificTxt[currentNotificTxt].text = "Double flip + 3";
 				currentNotificTxt++;
 				break;
 			case 3:
-				num += 9;
+				coinReward += 9;
 				notificTxt[currentNotificTxt].text = "Triple flip + 9";
 				currentNotificTxt++;
 				break;
 			}
 			if (height < 3f)
 			{
-				num++;
+				coinReward++;
 				notificTxt[currentNotificTxt].text = "Height + 1";
 				currentNotificTxt++;
 			}
 			if (distance > 7f)
 			{
-				num++;
+				coinReward++;
 				notificTxt[currentNotificTxt].text = "Distance + 1";
 				currentNotificTxt++;
 			}
@@ -86,7 +86,7 @@ public class localCoinMng : MonoBehaviour
 			{
 				Invoke("hideNotificStart", 3f);
 			}
-			coinCount += num;
+			coinCount += coinReward;
 			coinTxt.text = coinCount.ToString();
 		}
 	}
