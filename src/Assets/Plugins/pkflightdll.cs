@@ -58,7 +58,7 @@ namespace pkflightdll
         public int jumps;
         public int doubleFlips;
         public int tripleFlips;
-        public int mathes;
+        public int matches;
         public int totalCoinsReceived;
         public int falls;
     }

@@ -105,7 +105,7 @@ public class globalManager : MonoBehaviour
             pkGameData.stats.jumps = PlayerPrefs.GetInt("stats_jumps");
             pkGameData.stats.doubleFlips = PlayerPrefs.GetInt("stats_doubleFlips");
             pkGameData.stats.tripleFlips = PlayerPrefs.GetInt("stats_tripleFlips");
-            pkGameData.stats.mathes = PlayerPrefs.GetInt("stats_mathes");
+            pkGameData.stats.matches = PlayerPrefs.GetInt("stats_mathes");
             pkGameData.stats.totalCoinsReceived = PlayerPrefs.GetInt("stats_totalCoinsReceived");
             pkGameData.stats.falls = PlayerPrefs.GetInt("stats_falls");
 

@@ -172,8 +172,8 @@ public class levelManager : MonoBehaviour
         twoFlipButton.gameObject.SetActive(false);
 
         //Записываем статистику
-        globalManager.pkGameData.stats.mathes++;
-        PlayerPrefs.SetInt("stats_mathes", globalManager.pkGameData.stats.mathes);
+        globalManager.pkGameData.stats.matches++;
+        PlayerPrefs.SetInt("stats_mathes", globalManager.pkGameData.stats.matches);
 
         //Устанавливаем одежду
         setCloth();
@@ -292,7 +292,7 @@ public class levelManager : MonoBehaviour
     void setCloth()
     {
         SkinnedMeshRenderer meshRend = flipHero.transform.GetChild(1).GetComponent<SkinnedMeshRenderer>();
-        SkinnedMeshRenderer meshRend1 = flipHero.transform.GetChild(0).GetChild(0).GetComponent<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer ragdollMeshRend = flipHero.transform.GetChild(0).GetChild(0).GetComponent<SkinnedMeshRenderer>();
 
         meshRend.materials = new Material[3] {
             globalManager.pkGameData.stats.skinInf.skinMaterials[globalManager.pkGameData.stats.skinInf.currentSkin],
@@ -302,13 +302,13 @@ public class levelManager : MonoBehaviour
 
         meshRend.sharedMesh = globalManager.pkGameData.stats.skinInf.clothes[globalManager.pkGameData.stats.skinInf.currentCloth].mesh;
         
-        meshRend1.materials = new Material[3] {
+        ragdollMeshRend.materials = new Material[3] {
             globalManager.pkGameData.stats.skinInf.skinMaterials[globalManager.pkGameData.stats.skinInf.currentSkin],
             globalManager.pkGameData.stats.skinInf.hairMaterials[globalManager.pkGameData.stats.skinInf.currentHair],
             globalManager.pkGameData.stats.skinInf.clothes[globalManager.pkGameData.stats.skinInf.currentCloth].mat
         };
 
-        meshRend1.sharedMesh = globalManager.pkGameData.stats.skinInf.clothes[globalManager.pkGameData.stats.skinInf.currentCloth].mesh;
+        ragdollMeshRend.sharedMesh = globalManager.pkGameData.stats.skinInf.clothes[globalManager.pkGameData.stats.skinInf.currentCloth].mesh;
     }
 
     //Установка игрового окружения
@@ -824,8 +824,8 @@ public class levelManager : MonoBehaviour
         dontUpdateEndPosition = false;
 
         //Записываем статистику
-        globalManager.pkGameData.stats.mathes++;
-        PlayerPrefs.SetInt("stats_mathes", globalManager.pkGameData.stats.mathes);
+        globalManager.pkGameData.stats.matches++;
+        PlayerPrefs.SetInt("stats_mathes", globalManager.pkGameData.stats.matches);
 
         setLevel();
     }
@@ -974,7 +974,7 @@ public class levelManager : MonoBehaviour
 
 
     //Метод, вызывающийся при приземлении
-    public void heroLanding(Vector3 landingPosition, Vector3 landingPosition1, int flipCount, float distance, float height)
+    public void heroLanding(Vector3 landingPosition, Vector3 landingFootPosition, int flipCount, float distance, float height)
     {
         pauseButton.SetActive(false);
 
@@ -1013,7 +1013,7 @@ public class levelManager : MonoBehaviour
         }
 
         //Если приземление в конечные позиции - меняем препятствие
-        else if ((landingPosition.x > endLine0.position.x && landingPosition.x < endLine1.position.x) || (landingPosition1.x > endLine0.position.x && landingPosition1.x < endLine1.position.x && Mathf.Abs(landingPosition.y - endLine1.position.y) < 0.05f))
+        else if ((landingPosition.x > endLine0.position.x && landingPosition.x < endLine1.position.x) || (landingFootPosition.x > endLine0.position.x && landingFootPosition.x < endLine1.position.x && Mathf.Abs(landingPosition.y - endLine1.position.y) < 0.05f))
         {
             currentLevelManager.audioSources[0].playClip(10);
             flipRecorder.instance.recordAudioEffect(0, 1, 0);
