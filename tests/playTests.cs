@@ -184,6 +184,15 @@ public class playTests
         game.click("second");
         Assert.Equal("flip2", game.level.swapTwoFlipButton.swapSpriteGraphics.sprite.name);
         Assert.Equal(2, game.get<int>(game.level, "twoFlip"));
+
+        // on the bar (free mode's third position) the stance toggles between 0 and 1
+        game.launch(free: true);
+        game.click("next");
+        game.click("next");
+        game.click("stance");
+        Assert.Equal(1, game.get<int>(game.level, "numberStance"));
+        game.click("stance");
+        Assert.Equal(0, game.get<int>(game.level, "numberStance"));
     }
 
     [Fact]

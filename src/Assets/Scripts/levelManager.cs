@@ -1579,17 +1579,17 @@ public class levelManager : MonoBehaviour
                 numberStance = 1;
             }
 
-            if (numberStance == 1)
+            else if (numberStance == 1)
             {
                 numberStance = 0;
             }
 
-            if (numberStance == 2)
+            else if (numberStance == 2)
             {
                 numberStance = 3;
             }
 
-            if (numberStance == 3)
+            else if (numberStance == 3)
             {
                 numberStance = 2;
             }
