@@ -995,7 +995,6 @@ public class levelManager : MonoBehaviour
         //При режиме свободного просмотра и запуске хэлпера
         if (globalManager.gameMode == globalManager.gameModeInfo.free || inJumpHelp == true)
         {
-            currentLevelManager.audioSources[0].playClip(0);
             flipRecorder.instance.recordAudioEffect(0, 1, 0);
 
             clearJumpInfo();
