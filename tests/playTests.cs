@@ -200,6 +200,7 @@ public class playTests
     {
         game.launch();
         AudioSource music = game.level.audioSources[2].GetComponent<AudioSource>();
+        game.set(game.level, "coinCount", 12);
         game.click("pause");
         Assert.Equal(0f, Time.timeScale);
         Assert.False(music.isPlaying);
@@ -220,6 +221,8 @@ public class playTests
 
         levelManager before = game.level;
         game.click("pause");
+        Assert.Equal("0", game.level.pausePage_coinText.text);
+        Assert.Equal(51.7f, game.level.pausePage_coinIcon.anchoredPosition.x, 1);
         game.click("home");
         game.wait(1f);
         Assert.NotNull(game.level);

@@ -908,6 +908,10 @@ public class levelManager : MonoBehaviour
     {
         switch (coinTextClass.text.Length)
         {
+            case 1:
+                coinIconClass.anchoredPosition = new Vector2(51.7f, coinIconClass.anchoredPosition.y);
+                break;
+
             case 2:
                 coinIconClass.anchoredPosition = new Vector2(65.7f, coinIconClass.anchoredPosition.y);
                 break;
