@@ -29,7 +29,7 @@ public static class program
 
             if (command == "quit") break;
             else if (command == "screen") Console.Write(screen());
-            else if (command == "wait") wait(float.Parse(argument, CultureInfo.InvariantCulture));
+            else if (command == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) wait(seconds);
             else if (command == "press" || command == "release" || command == "click")
             {
                 if (!touch(argument, command != "release", command != "press")) Console.WriteLine("no active " + argument);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using pkflightdll;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,6 +34,20 @@ public class playTests
         game.launch("", screenWidth: 1400);
         Assert.Equal(graphicQuality.normal, globalManager.pkGameData.gameSettings.glQuality);
         Assert.Equal(1, game.pref("graphicQuality"));
+    }
+
+    [Fact]
+    public void hostAnswersAWaitWithNoNumberAndGoesOn()
+    {
+        game.launch();
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetIn(new StringReader("wait\nwait x\nscreen\nquit\n"));
+        Console.SetOut(output);
+        program.Main(new string[0]);
+        Console.SetOut(console);
+        Assert.Contains("commands: press NAME", output.ToString());
+        Assert.Contains("gamePage:", output.ToString());
     }
 
     [Fact]
